@@ -125,13 +125,19 @@ public static class Scenes
 
   static void Touchable(Camera camera) => camera.gameObject.AddComponent<TouchInput>().touchInputMask = 1 << TouchLayer;
 
-  // A touchable control whose Button sends the message to the target.
-  static GameObject Control(GameObject g, GameObject target, string message)
+  // On the layer that the touches raycast, with a collider fitted to its sprite unless it has one.
+  static GameObject OnTouchLayer(GameObject g)
   {
     g.layer = TouchLayer;
     if (!g.GetComponent<Collider>())
       g.AddComponent<BoxCollider>();
-    g.AddComponent<Button>().callFunction = new SignalFunction { target = target, functionName = message };
+    return g;
+  }
+
+  // A touchable control whose Button sends the message to the target.
+  static GameObject Control(GameObject g, GameObject target, string message)
+  {
+    OnTouchLayer(g).AddComponent<Button>().callFunction = new SignalFunction { target = target, functionName = message };
     return g;
   }
 
@@ -200,7 +206,6 @@ public static class Scenes
     Label("Play", 0, 0, play.transform);
 
     GameObject more = Sprite(Make("More games", 0, 0), 2, 1);
-    more.AddComponent<BoxCollider>();
     more.AddComponent<ChangeColorOnPress>();
     Control(more, main.gameObject, "MoreGames");
     align = more.AddComponent<AlignToScreen>();
@@ -224,8 +229,7 @@ public static class Scenes
 
     GameObject button = Sprite(Make("LevelButton", 0, 0), 2.56f, 2.56f);
     button.SetActive(false);
-    button.layer = TouchLayer;
-    button.AddComponent<BoxCollider>();
+    OnTouchLayer(button);
     button.AddComponent<LevelButton>().lockIcon = Sprite(Make("Lock", 0.8f, -0.8f, -0.2f, button.transform), 0.8f, 0.8f);
     Label("", 0, 0, button.transform, 2);
 
@@ -252,8 +256,7 @@ public static class Scenes
     foreach (bool gas in new[] { true, false })
     {
       GameObject pedal = Sprite(Make(gas ? "Gas" : "Brake", gas ? 106.5f : 104.5f, -3), 1.5f, 2.5f);
-      pedal.layer = TouchLayer;
-      pedal.AddComponent<BoxCollider>();
+      OnTouchLayer(pedal);
       pedal.AddComponent<GasBrake>().isGas = gas;
       pedal.AddComponent<ChangeColorOnPress>();
     }
