@@ -213,10 +213,11 @@ public static class Scenes
     align.position = AlignToScreen.aligning.BottomRight;
     align.offset = new Vector3(-1.2f, 0.7f, 0);
 
-    GameObject sparkle = Make("Sparkle", 0, 2);
-    sparkle.AddComponent<ParticleSystem>();
-    Sprite(sparkle, 0.5f, 0.5f).GetComponent<SpriteRenderer>().sortingOrder = 3;
-    sparkle.AddComponent<ParticleSortingOrder>();
+    GameObject sparkle = Sprite(Make("Sparkle", 0, 2), 0.5f, 0.5f);
+    sparkle.GetComponent<SpriteRenderer>().sortingOrder = 3;
+    GameObject particles = Make("Particles", 0, 0, 0, sparkle.transform);
+    particles.AddComponent<ParticleSystem>();
+    particles.AddComponent<ParticleSortingOrder>();
   }
 
   static void LevelSelect()

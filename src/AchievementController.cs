@@ -40,8 +40,8 @@ public class AchievementController : MonoBehaviour
       go.transform.parent = transform;
 
       buttons[loop] = go.GetComponent<AchievementButton>();
-	  buttons[loop].Set(achievements[loop].icon, achievements[loop].key, achievements[loop].targetAmount);
       buttons[loop].SetColors(selectedColor, noSuccesColor);
+	  buttons[loop].Set(achievements[loop].icon, achievements[loop].key, achievements[loop].targetAmount);
       buttons[loop].controller = this;
 
       float w = buttons[loop].image.bounds.size.x;

@@ -55,10 +55,7 @@ public class LevelFieldsHandler : MonoBehaviour {
 	
 	void Update () 
 	{
-		if(canSwipe)
-		{
-			DetectSwipe();
-		}
+		DetectSwipe();
 	}
 	
 	void UseKeys()
@@ -97,7 +94,7 @@ public class LevelFieldsHandler : MonoBehaviour {
 				firstPressPos = new Vector2(t.position.x, t.position.y);
 			}
 			// The swiping flag lets one touch change the field only once.
-			if (!swiping && t.phase == TouchPhase.Moved)
+			if (canSwipe && !swiping && t.phase == TouchPhase.Moved)
 			{
 				// A finger moving left brings in the field on the right.
 				if (t.position.x < firstPressPos.x - minSwipeLength)

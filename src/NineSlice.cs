@@ -26,6 +26,7 @@ public class NineSlice : MonoBehaviour
   /// </summary>
   void Start()
   {
+    CleanUp();
     CreateSprites();
     UpdateSpriteSize();
     UpdateSpritePosition();
@@ -105,7 +106,7 @@ public class NineSlice : MonoBehaviour
     //right
     newScale = slice[5].transform.localScale;
     newSize.y = spriteHeight - sizes[2].y - sizes[8].y;
-    newScale.y = newScale.x / sizes[5].y * newSize.y;
+    newScale.y = newScale.y / sizes[5].y * newSize.y;
     slice[5].transform.localScale = newScale;
 
   }

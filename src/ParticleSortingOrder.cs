@@ -1,14 +1,14 @@
 using UnityEngine;
 
 [RequireComponent(typeof(ParticleSystem))]
-[RequireComponent(typeof(SpriteRenderer))]
 
 public class ParticleSortingOrder : MonoBehaviour {
 	/// <summary>
-	/// Particles take the sprite's sorting layer and order, so they draw with it.
+	/// Particles take the sorting layer and order of the sprite they sit under, so they draw with it;
+	/// the sprite is on a parent, as one object holds only one renderer.
 	/// </summary>
 	void Start() {
-		SpriteRenderer sprite = GetComponent<SpriteRenderer>();
+		SpriteRenderer sprite = GetComponentInParent<SpriteRenderer>();
 		
 		particleSystem.renderer.sortingLayerID = sprite.sortingLayerID;
 		particleSystem.renderer.sortingOrder = sprite.sortingOrder;

@@ -164,6 +164,8 @@ public class PlayerCar : MonoBehaviour {
 	
 	private void GameOver()
 	{
+		if(isDying)
+			return;
 		SoundManager.instance.PlayFx("Crash");
 		// Stops Update, so CheckBounds does not call GameOver again every frame during the fade.
 		isDying = true;

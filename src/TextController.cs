@@ -91,7 +91,7 @@ public class TextController : MonoBehaviour
 
   /// <summary>
   /// Each shrink step calls itself again; a long text at a large maxTextSize recurses once per font
-  /// size step.
+  /// size step, down to size 1.
   /// </summary>
   private void SetText()
   {
@@ -155,7 +155,7 @@ public class TextController : MonoBehaviour
       textMesh.text = m_wrappedText;
 
       // Measured after wrapping, so a smaller font is rewrapped with more words per line.
-      if(this.renderer.bounds.size.y > frameHeight)
+      if(this.renderer.bounds.size.y > frameHeight && textMesh.fontSize > 1)
       {
         textMesh.fontSize -= 1;
         SetText();
@@ -163,7 +163,7 @@ public class TextController : MonoBehaviour
     }
     else
     {
-      if(this.renderer.bounds.size.x > frameWidth)
+      if(this.renderer.bounds.size.x > frameWidth && textMesh.fontSize > 1)
       {
         textMesh.fontSize -= 1;
         SetText();

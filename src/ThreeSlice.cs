@@ -32,6 +32,7 @@ public class ThreeSlice : MonoBehaviour
 
   void Start()
   {
+    CleanUp();
     CreateSprites();
     UpdateSpritePosition();
   }

@@ -56,4 +56,14 @@ public class LevelTests
     Assert.Equal("Game", Application.loadedLevelName);
     Assert.Equal("Level1(Clone)", Level.instance.name);
   }
+
+  [Fact]
+  public void WithASingleFieldTappingALevelStillPlaysIt()
+  {
+    Play.Start("Menu");
+    Play.Change("LevelSelect", () => Play.Find<LevelFieldsHandler>().fields = Play.Find<LevelFieldsHandler>().fields.Take(1).ToArray());
+    Play.Load("LevelSelect");
+    Play.Do("wait 1", "tap 131 337", "wait 1");
+    Assert.Equal("Game", Application.loadedLevelName);
+  }
 }

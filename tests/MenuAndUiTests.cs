@@ -76,7 +76,7 @@ public class MenuAndUiTests
     Play.Start("Menu");
     ParticleSystem sparkle = Play.Find<ParticleSystem>();
     Assert.Equal(3, sparkle.renderer.sortingOrder);
-    Assert.Equal(sparkle.GetComponent<SpriteRenderer>().sortingLayerID, sparkle.renderer.sortingLayerID);
+    Assert.Equal(sparkle.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID, sparkle.renderer.sortingLayerID);
   }
 
   [Fact]
@@ -88,6 +88,18 @@ public class MenuAndUiTests
     Assert.Equal("(-3.5, 2.5, 1) (3.5, -2.5, 1) (6, 4, 0.2)", Corners(panel));
     panel.SetWidth(10);
     Assert.Equal("(-4.5, 2.5, 1) (4.5, -2.5, 1) (8, 4, 0.2)", Corners(panel));
+  }
+
+  [Fact]
+  public void SlicesReplaceThePiecesSavedWithTheScene()
+  {
+    Play.Start("Menu");
+    Play.Change("Menu", () => new GameObject("slicedObject").transform.parent = Play.Find<ThreeSlice>().transform);
+    Play.Change("Fail", () => new GameObject("NineSlicePiece").transform.parent = Play.Find<NineSlice>().transform);
+    Play.Load("Menu");
+    Assert.Equal(3, Play.Find<ThreeSlice>().GetComponentsInChildren<Transform>().Count(p => p.name == "slicedObject"));
+    Play.Load("Fail");
+    Assert.Equal(9, Play.Find<NineSlice>().GetComponentsInChildren<Transform>().Count(p => p.name == "NineSlicePiece"));
   }
 
   static string Corners(NineSlice panel)
@@ -108,6 +120,9 @@ public class MenuAndUiTests
     TextController description = Play.Find<AchievementController>().description;
     Assert.Equal("Start the engine for the|first time", description.text.Replace("\n", "|"));
     Assert.Equal(75, description.GetComponent<TextMesh>().fontSize);
+    description.frameHeight = 0.001f;
+    description.text = "No line fits";
+    Assert.Equal(1, description.GetComponent<TextMesh>().fontSize);
   }
 
   [Fact]

@@ -32,6 +32,13 @@ static class Play
     return Do("wait 0.1");
   }
 
+  // The scene as the example builds it, then changed as a scene saved otherwise would hold it.
+  public static void Change(string scene, Action change)
+  {
+    Action build = Engine.scenes[scene];
+    Engine.scenes[scene] = () => { build(); change(); };
+  }
+
   public static T Find<T>(string name = null) where T : Component =>
     UnityEngine.Object.FindObjectsOfType<T>().First(c => name == null || c.name == name);
 

@@ -105,6 +105,7 @@ namespace UnityEngine
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
     public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
+    public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
     public bool CompareTag(string tag) => gameObject.CompareTag(tag);
 
     public Collider collider => GetComponent<Collider>();
