@@ -61,7 +61,11 @@ public class LevelTests
   public void WithASingleFieldTappingALevelStillPlaysIt()
   {
     Play.Start("Menu");
-    Play.Change("LevelSelect", () => Play.Find<LevelFieldsHandler>().fields = Play.Find<LevelFieldsHandler>().fields.Take(1).ToArray());
+    Play.Change("LevelSelect", () =>
+    {
+      LevelFieldsHandler handler = Play.Find<LevelFieldsHandler>();
+      handler.fields = handler.fields.Take(1).ToArray();
+    });
     Play.Load("LevelSelect");
     Play.Do("wait 1", "tap 131 337", "wait 1");
     Assert.Equal("Game", Application.loadedLevelName);

@@ -74,9 +74,9 @@ public class MenuAndUiTests
   public void ParticlesTakeTheSpritesSorting()
   {
     Play.Start("Menu");
-    ParticleSystem sparkle = Play.Find<ParticleSystem>();
-    Assert.Equal(3, sparkle.renderer.sortingOrder);
-    Assert.Equal(sparkle.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID, sparkle.renderer.sortingLayerID);
+    ParticleSystem particles = Play.Find<ParticleSystem>();
+    Assert.Equal(3, particles.renderer.sortingOrder);
+    Assert.Equal(Play.Find<SpriteRenderer>("Sparkle").sortingLayerID, particles.renderer.sortingLayerID);
   }
 
   [Fact]
